@@ -44,6 +44,7 @@ namespace Test
         {
             ip.controllo_mask("255.255.240.0");
             Assert.Throws<OverflowException>(() => ip.controllo_mask("255.0.255.0"));
+            Assert.Throws<OverflowException>(() => ip.controllo_mask("255.255.255.1"));
         }
 
         [Theory]

@@ -76,10 +76,12 @@ namespace LibreriaIndirizziIP
             if (!(str.Length == 4)) throw new FormatException();
             for (int i = 0; i < str.Length - 1; i++)
             {
-                // This only requires that no octet is larger than the one before it, for example
-                // 255.255.0.0. It does not look at bit continuity inside an octet.
+                // No octet may be larger than the one before it, for example 255.255.0.0.
                 if (str[i] < str[i + 1]) throw new OverflowException();
             }
+            // The 1 bits must also be contiguous from the left: the 0 bits then form 2^k - 1.
+            uint zeri = ~binario(ip);
+            if ((zeri & (zeri + 1)) != 0) throw new OverflowException();
         }
 
         /* Se non riconosce il formato identificato come ‘cidr’, cioè ddd.ddd.ddd.ddd/ddd, il metodo lancia un'eccezione */
@@ -287,8 +289,8 @@ namespace LibreriaIndirizziIP
             }
             uint mask_binary = binario(mask);
             string str_mask = Convert.ToString(mask_binary, 2);
-            // This counts the mask's 1 bits wherever they sit. controllo_mask only checks that the
-            // octets never increase, so the count is used as the prefix length.
+            // controllo_mask has checked that the 1 bits are contiguous, so their count is the
+            // prefix length.
             int mask_counter = (from bit in str_mask where bit == '1' select bit).Count();
 
             string str_zeri_cut = str_zeri.Substring(mask_counter);
