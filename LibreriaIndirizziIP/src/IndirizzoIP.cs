@@ -28,8 +28,7 @@ namespace LibreriaIndirizziIP
             controllo(ip);
             // The string was just validated, so int.Parse cannot fail here and the array always
             // has four values from 0 to 255.
-            int[] str = Array.ConvertAll<string, int>(ip.Split('.'), int.Parse);
-            return str;
+            return Array.ConvertAll<string, int>(ip.Split('.'), int.Parse);
         }
 
         /* Ogni numero decimale viene suddiviso in numeri binari di lunghezza 8, se il numero binario ha lunghezza inferiore di 8,
@@ -40,7 +39,6 @@ namespace LibreriaIndirizziIP
             string s = "";
             char[] arr;
             StringBuilder sb = new StringBuilder();
-            uint result;
             for (int i = 0; i < tmp.Length; i++)
             {
                 int n = tmp[i];
@@ -65,8 +63,7 @@ namespace LibreriaIndirizziIP
                 sb.Append(arr);
                 s = "";
             }
-            result = Convert.ToUInt32(sb.ToString(), 2);
-            return result;
+            return Convert.ToUInt32(sb.ToString(), 2);
         }
 
         public void controllo_mask(string ip) //verifica se la mask è valida 
@@ -117,20 +114,18 @@ namespace LibreriaIndirizziIP
             int[] v = vettore(s);
             ris.AddRange(v);
             ris.Add(n);
-            int[] vris = ris.ToArray();
-            return vris;
+            return ris.ToArray();
         }
 
         /* Ritorna binario() dell'indirizzo e restituisce nel parametro di uscita il numero della mask dopo il '/' */
-        public uint binario_cidr(string ip, out uint z)
+        public uint binario_cidr(string ip, out uint prefisso)
         {
             controllo_cidr(ip);
             string[] tmp = ip.Split('/');
-            // The prefix is returned through z and is already limited to 8-32 by controllo_cidr.
-            z = uint.Parse(tmp[1]);
+            // The prefix is returned through prefisso and is already limited to 8-32 by controllo_cidr.
+            prefisso = uint.Parse(tmp[1]);
             string s = tmp[0];
-            uint v = binario(s);
-            return v;
+            return binario(s);
         }
 
         /* Ogni numero riceve i suoi ultimi otto 1 e 0 contando dal primo(più a destra) all’indietro */
@@ -235,8 +230,7 @@ namespace LibreriaIndirizziIP
             // formatting for any uint.
             controllo(ndp(ip));
             controllo_mask(ndp(mask));
-            uint result = ip & mask;
-            return result;
+            return ip & mask;
         }
 
         /* Un'operazione OR binario bit per bit fra l’indirizzo IP e la sua subnet mask invertita */
@@ -244,8 +238,7 @@ namespace LibreriaIndirizziIP
         {
             controllo(ndp(ip));
             controllo_mask(ndp(mask));
-            uint result = ip | (~mask);
-            return result;
+            return ip | (~mask);
         }
 
         /*Calcola da solo la subnet mask, controlla via binario() i bit successivi all’indice dei bit a 1 e se ha 
@@ -377,8 +370,7 @@ namespace LibreriaIndirizziIP
                 default:
                     throw new Exception("Netmask non disponibile");
             }
-            string ret = ndp(netmask(str));
-            return ret;
+            return ndp(netmask(str));
         }
     }
 }

@@ -46,8 +46,7 @@ namespace PianoIndirizzamento
                     try
                     {
                         uint mask = ip.netmask(reti[i].network);
-                        uint prefisso;
-                        uint indirizzo = ip.binario_cidr(reti[i].network, out prefisso);
+                        uint indirizzo = ip.binario_cidr(reti[i].network, out _);
                         riga += " " + reti[i].network + " netmask " + ip.ndp(mask)
                             + " network " + ip.ndp(ip.network(indirizzo, mask), mask)
                             + " broadcast " + ip.ndp(ip.broadcast(indirizzo, mask))
