@@ -69,12 +69,12 @@ namespace LibreriaIndirizziIP
         public void controllo_mask(string ip) //verifica se la mask è valida 
         {
             /* Se un ottetto della stessa è inferiore al suo successivo il metodo lancia un'eccezione */
-            int[] str = vettore(ip);
-            if (!(str.Length == 4)) throw new FormatException();
-            for (int i = 0; i < str.Length - 1; i++)
+            int[] ottetti = vettore(ip);
+            if (!(ottetti.Length == 4)) throw new FormatException();
+            for (int i = 0; i < ottetti.Length - 1; i++)
             {
                 // No octet may be larger than the one before it, for example 255.255.0.0.
-                if (str[i] < str[i + 1]) throw new OverflowException();
+                if (ottetti[i] < ottetti[i + 1]) throw new OverflowException();
             }
             // The 1 bits must also be contiguous from the left: the 0 bits then form 2^k - 1.
             uint zeri = ~binario(ip);
